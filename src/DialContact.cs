@@ -81,11 +81,11 @@ public class DialContact: MonoBehaviour
     protected System.Collections.IEnumerator CoroutineRotateDial(float from, float to, float time)
     {
         // Lerp clamps the elapsed seconds to 0..1, so the turn takes one second. The coroutine
-        // restarts itself each frame until then.
+        // restarts itself each frame for two seconds, so a frame past the first second sets to.
         float rotate = Mathf.Lerp(from, to, Time.fixedTime - time);
         gameObject.transform.GetChild(0).gameObject.GetComponent<RectTransform>().localRotation = Quaternion.Euler(0, 0, rotate);
         yield return new WaitForEndOfFrame();
-        if (Time.fixedTime - time < 1) StartCoroutine(CoroutineRotateDial(from, to, time));
+        if (Time.fixedTime - time < 2) StartCoroutine(CoroutineRotateDial(from, to, time));
     }
 
     protected System.Collections.IEnumerator CoroutineCheckServer(WWW myWWW)
