@@ -98,7 +98,7 @@ public class JobTests : AppTest
         Run("tap btnHowTo");
         Assert.True(Active("LoadingScreen(Clone)"));
         Assert.Equal(0, PlayerPrefs.GetFloat("ScrollY"));
-        Assert.Equal(0, PlayerPrefs.GetFloat("vid2IsOpen"));
+        Assert.Equal(0, PlayerPrefs.GetInt("vid2IsOpen"));
 
         Run("wait 0.06");
         Assert.Equal("howTo", Scene);
