@@ -39,7 +39,7 @@ public class RuleTests : AppTest
         Assert.Equal("capture", Scene);
         Assert.Equal(0, PlayerPrefs.GetInt("vid0Unlocked") + PlayerPrefs.GetInt("vid0Total"));
 
-        Run("see 3", "see 5", "wait 0.04", "lose 5", "wait 0.04");
+        Run("see 3", "see 5", "wait 0.04", "lose 5");
         Assert.True(Active("CaptureButton"));
         Assert.True(Active("VuMark/3"));
         Assert.False(Active("VuMark/5"));
