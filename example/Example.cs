@@ -108,7 +108,7 @@ public static class Example
     /// </summary>
     public static GameObject Find(string path)
     {
-        var all = SceneManager.GetActiveScene().GetRootGameObjects().SelectMany(root => root.GetComponent<Transform>().GetComponentsInChildren<Transform>(true));
+        var all = SceneManager.GetActiveScene().GetRootGameObjects().SelectMany(root => root.transform.GetComponentsInChildren<Transform>(true));
         var found = all.Where(t => ("/" + PathOf(t) + "/").EndsWith("/" + path + "/")).Select(t => t.gameObject).ToList();
         return found.FirstOrDefault(g => g.activeInHierarchy) ?? found.FirstOrDefault() ?? throw new ArgumentException("no object " + path);
     }

@@ -65,6 +65,15 @@ public abstract class AppTest : IDisposable
         for (int i = 0; i < Math.Round(seconds / 0.02); i++) Engine.Frame();
     }
 
+    /// <summary>
+    /// Long enough for the dial's next report and the server's reply.
+    /// </summary>
+    protected static void Report()
+    {
+        Frames(5.1f);
+        Run("wait 1.5");
+    }
+
     protected static GameObject Find(string path) => Example.Find(path);
 
     protected static RectTransform Rect(string path) => Find(path).GetComponent<RectTransform>();

@@ -179,9 +179,7 @@ public class JobTests : AppTest
     {
         PlayerPrefs.SetInt("vid1Unlocked", 1);
         PlayerPrefs.SetInt("vid4Unlocked", 1);
-        PlayerPrefs.SetInt("vid9Unlocked", 1);
-        Frames(5.1f);
-        Run("wait 1.5");
+        Report();
         Assert.Contains("HERE=2|6|T.F.F", log.ToString());
         Assert.Equal(1, PlayerPrefs.GetInt("vid9Unlocked"));
         Assert.Equal(0, PlayerPrefs.GetInt("vid10Unlocked"));

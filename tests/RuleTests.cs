@@ -11,19 +11,16 @@ public class RuleTests : AppTest
     {
         PlayerPrefs.SetInt("vid1Unlocked", 1);
         PlayerPrefs.SetInt("vid2Unlocked", 1);
-        Frames(5.1f);
-        Run("wait 1.5");
+        Report();
         Assert.Equal(1, PlayerPrefs.GetInt("vid9Unlocked"));
 
         PlayerPrefs.SetInt("vid10Unlocked", 1);
-        Frames(5);
-        Run("wait 1.5");
+        Report();
         Assert.Equal(1, PlayerPrefs.GetInt("vid10Unlocked"));
 
         PlayerPrefs.SetInt("vid1Unlocked", 0);
         PlayerPrefs.SetInt("vid2Unlocked", 0);
-        Frames(5);
-        Run("wait 1.5");
+        Report();
         Assert.Contains("HERE=0|6|F.F.F", log.ToString());
         Assert.Equal(0, PlayerPrefs.GetInt("vid9Unlocked"));
         Assert.Equal(0, PlayerPrefs.GetInt("vid10Unlocked"));
