@@ -116,7 +116,7 @@ public class JobTests : AppTest
     [Fact]
     public void A_seen_VuMark_shows_its_story_and_capture_unlocks_its_video()
     {
-        Run("tap start", "tap btnCapture", "wait 0.06", "see 3", "wait 0.04");
+        Run("tap home", "tap start", "wait 0.06", "see 3", "wait 0.04");
         Assert.True(Active("VuMark/3"));
         Assert.Contains(Find("VuMark/3").transform.Cast<Transform>(), t => t.name == "Story3(Clone)");
         Assert.True(Active("CaptureButton"));
