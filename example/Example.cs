@@ -1,6 +1,7 @@
 // Does Unity's part for the app: registers its scenes and prefabs, loads Splash, runs frames, and
 // turns the commands typed on standard input into a phone's taps, swipes and camera sightings.
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.Globalization;
 using System.Linq;
@@ -64,10 +65,11 @@ public static class Example
                 view.GetComponent<Tap>().scroll();
                 break;
             case "swipe":
-                float from = w[1] == "left" ? 0.75f : 0.25f, y = Screen.height / 2;
-                foreach (var (phase, x) in new[] { (TouchPhase.Began, from), (TouchPhase.Moved, 0.5f), (TouchPhase.Ended, 1 - from) })
+                if (!directions.TryGetValue(w[1], out var way)) throw new ArgumentException("no direction " + w[1]);
+                float length = w.Length > 2 ? Number(w[2]) : (way.x != 0 ? Screen.width : Screen.height) / 2f;
+                foreach (var (phase, t) in new[] { (TouchPhase.Began, -0.5f), (TouchPhase.Moved, 0f), (TouchPhase.Ended, 0.5f) })
                 {
-                    Engine.SetTouches(new Touch { phase = phase, position = new Vector2(x * Screen.width, y) });
+                    Engine.SetTouches(new Touch { phase = phase, position = new Vector2(Screen.width / 2f + way.x * t * length, Screen.height / 2f + way.y * t * length) });
                     Engine.Frame();
                 }
                 break;
@@ -102,6 +104,14 @@ public static class Example
                 break;
         }
     }
+
+    /// <summary>
+    /// The way a swipe's finger moves; up is towards a larger y, as Unity's touches count it.
+    /// </summary>
+    static readonly Dictionary<string, Vector2> directions = new Dictionary<string, Vector2>
+    {
+        ["left"] = new Vector2(-1, 0), ["right"] = new Vector2(1, 0), ["up"] = new Vector2(0, 1), ["down"] = new Vector2(0, -1)
+    };
 
     /// <summary>
     /// The first object, active ones before inactive, whose path ends with path.

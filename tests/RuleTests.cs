@@ -45,12 +45,7 @@ public class RuleTests : AppTest
     [Fact]
     public void Short_drag_is_a_tap_and_keeps_the_page()
     {
-        Run("tap home", "wait 0.04");
-        foreach (var (phase, x) in new[] { (TouchPhase.Began, 500f), (TouchPhase.Ended, 700f) })
-        {
-            Engine.SetTouches(new Touch { phase = phase, position = new Vector2(x, 900) });
-            Engine.Frame();
-        }
+        Run("tap home", "wait 0.04", "swipe left 100");
         Frames(0.5f);
         Assert.Contains("Tap", log.ToString());
         Assert.Equal(1, Find("Canvas/welcome").GetComponent<WelcomePage>().page);
