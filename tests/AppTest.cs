@@ -66,12 +66,21 @@ public abstract class AppTest : IDisposable
     }
 
     /// <summary>
-    /// Long enough for the dial's next report and the server's reply.
+    /// Runs frames in real time, as wait does, until done holds, for ten seconds at most.
     /// </summary>
-    protected static void Report()
+    protected static void WaitFor(Func<bool> done)
     {
+        for (int i = 0; i < 500 && !done(); i++) Run("wait 0.02");
+    }
+
+    /// <summary>
+    /// Runs to the dial's next report and waits until the server's reply has been logged.
+    /// </summary>
+    protected void Report()
+    {
+        int replies = log.ToString().Split("HERE=").Length;
         Frames(5.1f);
-        Run("wait 1.5");
+        WaitFor(() => log.ToString().Split("HERE=").Length > replies);
     }
 
     protected static GameObject Find(string path) => Example.Find(path);

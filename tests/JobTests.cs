@@ -195,7 +195,7 @@ public class JobTests : AppTest
         File.WriteAllBytes(Path.Combine(videos, "vid5.mp4"), video);
         Run("tap vid5/download");
         Assert.StartsWith("Video 5 ... ", TextOf("vid5/title"));
-        Run("wait 1");
+        WaitFor(() => File.Exists(Path.Combine(data, "vid5.mp4")));
         Assert.Equal(video, File.ReadAllBytes(Path.Combine(data, "vid5.mp4")));
         Assert.Equal("Video 5", TextOf("vid5/title"));
     }
