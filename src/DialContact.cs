@@ -95,6 +95,9 @@ public class DialContact: MonoBehaviour
 
         if (myWWW.isDone)
         {
+            // A failed request has no reply to read; the next report asks again.
+            if (!string.IsNullOrEmpty(myWWW.error)) yield break;
+
             // The reply needs three '|' fields, and the third needs three '.' flags, or the split
             // indexing throws.
             float goal = GetFloat(myWWW.text.Split('|')[0], 0);

@@ -44,14 +44,14 @@ public class PreloadVideoLibrary : MonoBehaviour
     }
 
     /// <summary>
-    /// Polls once per frame by restarting itself until the request finishes, then writes the whole
-    /// body to persistent storage under fileName.
+    /// Polls once per frame by restarting itself until the request finishes, then, unless it
+    /// failed, writes the whole body to persistent storage under fileName.
     /// </summary>
     protected IEnumerator CoroutineDownloadMovie(WWW myWWW, string fileName)
     {
-        // A fraction from 0 to 1, not a percentage: 500 of 1000 bytes shows "0.5%". With no stored
-        // size bytesTotal is 0 and the division gives Infinity or NaN.
-        percentComplete = (float)myWWW.bytesDownloaded / (float)bytesTotal;
+        // A percentage: 500 of 1000 bytes shows "50%". With no stored size bytesTotal is 0 and the
+        // division gives Infinity or NaN.
+        percentComplete = (float)myWWW.bytesDownloaded / (float)bytesTotal * 100;
         gameObject.transform.GetChild(1).gameObject.GetComponent<Text>().text = title + " ... " + percentComplete + "%";
         // Overwrites the line above in the same frame, so only this text is seen.
         gameObject.transform.GetChild(1).gameObject.GetComponent<Text>().text = title + " ... " + percentComplete + "% " + myWWW.bytesDownloaded +"/"+bytesTotal;
@@ -60,6 +60,8 @@ public class PreloadVideoLibrary : MonoBehaviour
         if (myWWW.isDone)
         {
             gameObject.transform.GetChild(1).gameObject.GetComponent<Text>().text = title;
+            // A failed request writes no file.
+            if (!string.IsNullOrEmpty(myWWW.error)) yield break;
             Debug.Log("Download Complete:" + fileName);
             File.WriteAllBytes(Application.persistentDataPath + "/" + fileName, myWWW.bytes);
         }

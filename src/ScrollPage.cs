@@ -8,8 +8,8 @@ public class ScrollPage : MonoBehaviour {
 
 	public void Reset(){
 		Debug.Log ("Reset");
-		// Keeps x but takes it from this object, not the child.
-		transform.GetChild (0).gameObject.GetComponent <RectTransform> () .anchoredPosition = new Vector2 (gameObject.GetComponent <RectTransform> () .anchoredPosition.x,0);
+		// Keeps the child's x.
+		transform.GetChild (0).gameObject.GetComponent <RectTransform> () .anchoredPosition = new Vector2 (transform.GetChild (0).gameObject.GetComponent <RectTransform> () .anchoredPosition.x,0);
 	}
 
 	public void ScrollCheck(GameObject who){

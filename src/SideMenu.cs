@@ -14,7 +14,7 @@ public class SideMenu : MonoBehaviour
     /// <summary>
     /// Moves this object, not who. At three times elapsed seconds the lerp reaches its end after
     /// about a third of a second, but the coroutine keeps running, clamped at to, for three
-    /// seconds.
+    /// seconds or until the next animation stops it.
     /// </summary>
     public IEnumerator rawimageAnimate(GameObject who, Vector2 from, Vector2 to, float time)
     {
@@ -61,6 +61,7 @@ public class SideMenu : MonoBehaviour
     public void ToggleWindow()
     {
         y = -canvas.GetComponent<MainCanvas>().bread.GetComponent<RectTransform>().sizeDelta.y;
+        StopAllCoroutines();
         if (isOpen)
         {
             isOpen = false;
@@ -74,8 +75,8 @@ public class SideMenu : MonoBehaviour
     }
     
     /// <summary>
-    /// Closing after the page change uses the isOpen flag, so this only closes if the menu was
-    /// opened through ToggleWindow.
+    /// Closing after the page change uses the isOpen flag, so this only closes if the menu is
+    /// open.
     /// </summary>
     public void GoWelcome()
     {
@@ -89,21 +90,21 @@ public class SideMenu : MonoBehaviour
         ToggleWindow();
     }
 
-    /// <summary>
-    /// OpenWindow and CloseWindow animate without updating isOpen, so a later ToggleWindow can move
-    /// the wrong way.
-    /// </summary>
     public void OpenWindow()
     {
         float bcY = canvas.GetComponent<MainCanvas>().bread.GetComponent<RectTransform>().sizeDelta.y;
         Debug.Log(bcY);
         y = -canvas.GetComponent<MainCanvas>().bread.GetComponent<RectTransform>().sizeDelta.y;
+        StopAllCoroutines();
+        isOpen = true;
         StartCoroutine(rawimageAnimate(gameObject, new Vector2(-gameObject.GetComponent<RectTransform>().sizeDelta.x - 10, y), new Vector2(x, y), Time.fixedTime));
     }
 
     public void CloseWindow()
     {
         y = -canvas.GetComponent<MainCanvas>().bread.GetComponent<RectTransform>().sizeDelta.y;
+        StopAllCoroutines();
+        isOpen = false;
         StartCoroutine(rawimageAnimate(gameObject, new Vector2(x, y), new Vector2(-gameObject.GetComponent<RectTransform>().sizeDelta.x - 10, y), Time.fixedTime));
     }
 }

@@ -155,7 +155,7 @@ public class VideoPage : MonoBehaviour
 
     public IEnumerator rawimageAnimate(GameObject who, Vector2 from, Vector2 to, float time)
     {
-        gameObject.GetComponent<RectTransform>().anchoredPosition = Vector2.Lerp(from, to, (Time.fixedTime - time) * 3);
+        who.GetComponent<RectTransform>().anchoredPosition = Vector2.Lerp(from, to, (Time.fixedTime - time) * 3);
         yield return new WaitForEndOfFrame();
         if (Time.fixedTime - time <= 3)
         {
@@ -169,6 +169,8 @@ public class VideoPage : MonoBehaviour
 
         if (myWWW.isDone)
         {
+            // A failed request is neither written nor played.
+            if (!string.IsNullOrEmpty(myWWW.error)) yield break;
             Debug.Log("Download Complete:" + Application.streamingAssetsPath + "/" + fileName);
             File.WriteAllBytes(Application.persistentDataPath + "/" + fileName, myWWW.bytes);
 
@@ -191,8 +193,8 @@ public class VideoPage : MonoBehaviour
 
     public void Reset()
     {
-        // Takes x from this object rather than the content child.
-        gameObject.transform.GetChild(0).gameObject.GetComponent<RectTransform>().anchoredPosition = new Vector2(gameObject.GetComponent<RectTransform>().anchoredPosition.x, 0);
+        // Keeps the content child's x.
+        gameObject.transform.GetChild(0).gameObject.GetComponent<RectTransform>().anchoredPosition = new Vector2(gameObject.transform.GetChild(0).gameObject.GetComponent<RectTransform>().anchoredPosition.x, 0);
         Refresh();
     }
 

@@ -8,30 +8,30 @@ public class VuMarkPoster : MonoBehaviour
     }
 
     /// <summary>
-    /// Creates the Poster child on first use, then sets the material on child 0, which must carry a
-    /// MeshRenderer.
+    /// Creates the Poster child on first use, then sets the material on it; the Poster prefab must
+    /// carry a MeshRenderer.
     /// </summary>
     public void setMaterial(Material wha)
     {
-        if (transform.childCount < 1) {
+        if (transform.Find ("Poster") == null) {
             GameObject PosterRelatedObject = Instantiate (Resources.Load ("Poster", typeof(GameObject))) as GameObject;
             PosterRelatedObject.name = "Poster";
             PosterRelatedObject.transform.SetParent (gameObject.transform, false);
         }
-        transform.GetChild (0).GetComponent <MeshRenderer>().material = wha;
+        transform.Find ("Poster").GetComponent <MeshRenderer>().material = wha;
     }
 
     private void OnEnable()
     {
         Debug.Log("POSTER ENABLE ");
-        // An existing Poster child is reused, and OnDisable never removes it, so re-enabling does
-        // not add a second one.
+        // An existing Poster child is reused, as is a StoryBlank before initialisation, and
+        // OnDisable never removes them, so re-enabling does not add a second one.
         if (transform.childCount > 0) {
-            if (transform.GetChild (0).gameObject.name == "Poster") {
+            if (transform.Find ("Poster") != null || (!VuforiaRuntime.Instance.HasInitialized && transform.Find ("StoryBlank") != null)) {
                 return;
             }
         }
-        // A StoryBlank child is not named "Poster", so a later enable after initialisation adds a
+        // A StoryBlank child is not named "Poster", so the first enable after initialisation adds a
         // Poster after it.
         if (VuforiaRuntime.Instance.HasInitialized)
         {

@@ -19,7 +19,7 @@ public class WelcomePage : MonoBehaviour {
 		gameObject.GetComponent<RectTransform> ().anchoredPosition = Vector2.Lerp (from, to, (Time.fixedTime - time) * 3f);
 		yield return new WaitForEndOfFrame ();
 		// The coroutine re-queues itself every frame for 3 s after the start, well past the 1/3 s
-		// the slide needs.
+		// the slide needs, unless the next swipe stops it.
 		if (Time.fixedTime - time <= 3f) {
 			StartCoroutine (swipeAnimate (from, to, time));
 		}
@@ -39,6 +39,7 @@ public class WelcomePage : MonoBehaviour {
 	public void SwipeLeft() {
 		if (page == 2)
 			return;
+		StopAllCoroutines ();
 		// Page 2 sits one screen width plus 30 px to the right (see Start), so shifting by -(width
 		// + 30) brings it into view, e.g. -1110 at 1080 px.
 		StartCoroutine (swipeAnimate (new Vector2(0f,gameObject.GetComponent<RectTransform> ().anchoredPosition.y), new Vector2(-(Screen.width + 30),gameObject.GetComponent<RectTransform> ().anchoredPosition.y), Time.fixedTime));
@@ -48,6 +49,7 @@ public class WelcomePage : MonoBehaviour {
 	public void SwipeRight() {
 		if (page == 1)
 			return;
+		StopAllCoroutines ();
 		StartCoroutine (swipeAnimate (new Vector2(-(Screen.width + 30),gameObject.GetComponent<RectTransform> ().anchoredPosition.y), new Vector2(0f,gameObject.GetComponent<RectTransform> ().anchoredPosition.y), Time.fixedTime));
 		page = 1;
 	}

@@ -40,11 +40,12 @@ public class scoreboard : MonoBehaviour
 
 
     /// <summary>
-    /// Forces portrait before leaving the landscape video so the list scene opens upright.
+    /// Forces portrait and waits for the rotation before leaving the landscape video so the list
+    /// scene opens upright.
     /// </summary>
     public void ContinueClick() {
         blackScreen.SetActive(true);
         Screen.orientation = ScreenOrientation.Portrait;
-        SceneManager.LoadScene("videos");
+        StartCoroutine(WaitForOrientation());
     }
 }

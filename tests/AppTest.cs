@@ -29,17 +29,30 @@ public abstract class AppTest : IDisposable
 
     public void Dispose() => Engine.Quit();
 
+    static readonly int port;
+    static Process server;
+
     static AppTest()
     {
         var listener = new TcpListener(IPAddress.Loopback, 0);
         listener.Start();
-        int port = ((IPEndPoint)listener.LocalEndpoint).Port;
+        port = ((IPEndPoint)listener.LocalEndpoint).Port;
         listener.Stop();
-        var url = "http://127.0.0.1:" + port;
-        var process = Process.Start(new ProcessStartInfo("dotnet", $"Server.dll --urls {url} --videos {videos} --max 6 --Logging:LogLevel:Default=Warning") { WorkingDirectory = AppContext.BaseDirectory });
-        AppDomain.CurrentDomain.ProcessExit += (s, e) => process.Kill();
+        StartServer();
+        AppDomain.CurrentDomain.ProcessExit += (s, e) => server.Kill();
+        Environment.SetEnvironmentVariable("http_proxy", "http://127.0.0.1:" + port);
+    }
+
+    protected static void StartServer()
+    {
+        server = Process.Start(new ProcessStartInfo("dotnet", $"Server.dll --urls http://127.0.0.1:{port} --videos {videos} --max 6 --Logging:LogLevel:Default=Warning") { WorkingDirectory = AppContext.BaseDirectory });
         for (int i = 0; i < 100 && !Listening(port); i++) Thread.Sleep(100);
-        Environment.SetEnvironmentVariable("http_proxy", url);
+    }
+
+    protected static void StopServer()
+    {
+        server.Kill();
+        server.WaitForExit();
     }
 
     static bool Listening(int port)

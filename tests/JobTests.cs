@@ -1,6 +1,7 @@
 using System.IO;
 using System.Linq;
 using UnityEngine;
+using Vuforia;
 using Xunit;
 
 /// <summary>
@@ -186,6 +187,18 @@ public class JobTests : AppTest
         Assert.Equal(green, ColorOf("vid9/bar"));
         Frames(1.1f);
         Assert.Equal(-(2 / 6f * 124 - 62), Rect("needle").localRotation.eulerAngles.z, 2);
+
+        StopServer();
+        try
+        {
+            Frames(5.1f);
+            Run("wait 1.5");
+        }
+        finally
+        {
+            StartServer();
+        }
+        Assert.DoesNotContain("Exception", log.ToString());
     }
 
     [Fact]
@@ -198,6 +211,10 @@ public class JobTests : AppTest
         WaitFor(() => File.Exists(Path.Combine(data, "vid5.mp4")));
         Assert.Equal(video, File.ReadAllBytes(Path.Combine(data, "vid5.mp4")));
         Assert.Equal("Video 5", TextOf("vid5/title"));
+
+        Run("tap vid7/download");
+        WaitFor(() => TextOf("vid7/title") == "Video 7");
+        Assert.False(File.Exists(Path.Combine(data, "vid7.mp4")));
     }
 
     [Fact]
@@ -213,7 +230,7 @@ public class JobTests : AppTest
 
         Run("tap continueButton");
         Assert.True(Screen.width < Screen.height);
-        Run("wait 0.02");
+        WaitFor(() => Scene == "videos");
         Assert.Equal("videos", Scene);
     }
 
@@ -251,5 +268,17 @@ public class JobTests : AppTest
         Assert.Equal(1, holder.transform.childCount);
         Assert.Equal("Poster", holder.transform.GetChild(0).name);
         Assert.Same(material, holder.transform.GetChild(0).GetComponent<MeshRenderer>().material);
+
+        VuforiaRuntime.Instance.InitVuforia();
+        var placeholder = new GameObject("placeholder");
+        placeholder.SetActive(false);
+        new GameObject("StoryBlank").transform.SetParent(placeholder.transform, false);
+        var later = placeholder.AddComponent<VuMarkPoster>();
+        placeholder.SetActive(true);
+        placeholder.SetActive(false);
+        placeholder.SetActive(true);
+        later.setMaterial(material);
+        Assert.Equal(new[] { "StoryBlank", "Poster" }, placeholder.transform.Cast<Transform>().Select(t => t.name));
+        Assert.Same(material, placeholder.transform.GetChild(1).GetComponent<MeshRenderer>().material);
     }
 }

@@ -160,6 +160,8 @@ namespace UnityEngine
             Step(r);
         }
 
+        internal static void StopCoroutines(MonoBehaviour owner) => routines.RemoveAll(r => r.owner == owner);
+
         // g has just become active or inactive in the hierarchy: so have its children that are
         // active themselves.
         static void Notify(GameObject g, bool on)

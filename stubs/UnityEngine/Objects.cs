@@ -106,6 +106,8 @@ namespace UnityEngine
         internal bool awoken, started;
 
         public void StartCoroutine(IEnumerator routine) => Engine.StartCoroutine(this, routine);
+
+        public void StopAllCoroutines() => Engine.StopCoroutines(this);
     }
 
     public class Transform : Component, IEnumerable
@@ -118,6 +120,8 @@ namespace UnityEngine
         public Quaternion localRotation { get; set; }
 
         public Transform GetChild(int index) => children[index];
+
+        public Transform Find(string name) => children.FirstOrDefault(c => c.name == name);
 
         public void SetParent(Transform newParent, bool worldPositionStays)
         {

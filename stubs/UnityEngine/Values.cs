@@ -190,6 +190,7 @@ namespace UnityEngine
         volatile bool done;
         volatile int received;
         byte[] body = new byte[0];
+        string failure;
 
         public WWW(string url) => Task.Run(() => Fetch(url));
 
@@ -205,7 +206,10 @@ namespace UnityEngine
                 for (int n; (n = await stream.ReadAsync(buffer)) > 0; received += n) all.Write(buffer, 0, n);
                 body = all.ToArray();
             }
-            catch (Exception) { }
+            catch (Exception e)
+            {
+                failure = e.Message;
+            }
             done = true;
         }
 
@@ -213,6 +217,7 @@ namespace UnityEngine
         public int bytesDownloaded => received;
         public byte[] bytes => done ? body : new byte[0];
         public string text => Encoding.UTF8.GetString(bytes);
+        public string error => done ? failure : null;
         public Texture2D texture => new Texture2D(0, 0);
     }
 
