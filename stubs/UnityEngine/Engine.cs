@@ -169,7 +169,7 @@ namespace UnityEngine
             var children = g.transform.children.ToList();
             foreach (var b in g.GetComponents<MonoBehaviour>())
             {
-                if (!on) routines.RemoveAll(r => r.owner == b);
+                if (!on) StopCoroutines(b);
                 if (b.enabled) Enable(b, on);
             }
             foreach (var child in children)

@@ -182,7 +182,8 @@ namespace UnityEngine
     }
 
     /// <summary>
-    /// Downloads its URL in the background. A failed request ends done with an empty body.
+    /// Downloads its URL in the background. A failed request ends done with an empty body and an
+    /// error.
     /// </summary>
     public class WWW
     {
