@@ -177,10 +177,10 @@ public class MainCanvas : MonoBehaviour
     /// </summary>
     public void ScrollCheck(GameObject who)
     {
-        float already = 1265;
-        float potential = 2047;
-        float per = already / Screen.width;
-        float goal = potential * per;
+        float referenceWidth = 1265;
+        float referenceLimit = 2047;
+        float scale = referenceWidth / Screen.width;
+        float goal = referenceLimit * scale;
 
        if(who.transform.GetChild(0).gameObject.GetComponent<RectTransform>().anchoredPosition.y>goal)
         {

@@ -11,14 +11,14 @@ public class VuMarkPoster : MonoBehaviour
     /// Creates the Poster child on first use, then sets the material on it; the Poster prefab must
     /// carry a MeshRenderer.
     /// </summary>
-    public void setMaterial(Material wha)
+    public void setMaterial(Material material)
     {
         if (transform.Find ("Poster") == null) {
             GameObject PosterRelatedObject = Instantiate (Resources.Load ("Poster", typeof(GameObject))) as GameObject;
             PosterRelatedObject.name = "Poster";
             PosterRelatedObject.transform.SetParent (gameObject.transform, false);
         }
-        transform.Find ("Poster").GetComponent <MeshRenderer>().material = wha;
+        transform.Find ("Poster").GetComponent <MeshRenderer>().material = material;
     }
 
     private void OnEnable()

@@ -15,8 +15,8 @@ public class VuMarkStory : MonoBehaviour
         if (VuforiaRuntime.Instance.HasInitialized)
         {
             // Prefab names come from this object's name, e.g. "3" loads Story3 and vid3Poster.
-            GameObject PlaneFinderScript1 = Instantiate(Resources.Load("Story"+gameObject.name , typeof(GameObject))) as GameObject;
-            PlaneFinderScript1.transform.SetParent(gameObject.transform, false);
+            GameObject StoryRelatedObject = Instantiate(Resources.Load("Story"+gameObject.name , typeof(GameObject))) as GameObject;
+            StoryRelatedObject.transform.SetParent(gameObject.transform, false);
             // hideClouds is read only when enabled, so it must be set before activation to take
             // effect.
             if (!hideClouds)
@@ -29,8 +29,8 @@ public class VuMarkStory : MonoBehaviour
 
         }
         else {
-            GameObject PlaneFinderScript0 = Instantiate(Resources.Load("StoryBlank", typeof(GameObject))) as GameObject;
-            PlaneFinderScript0.transform.SetParent(gameObject.transform, false);
+            GameObject StoryRelatedObject = Instantiate(Resources.Load("StoryBlank", typeof(GameObject))) as GameObject;
+            StoryRelatedObject.transform.SetParent(gameObject.transform, false);
         }
     }
 
