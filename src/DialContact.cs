@@ -78,7 +78,7 @@ public class DialContact: MonoBehaviour
         return b1 + (s - a1) * (b2 - b1) / (a2 - a1);
     }
 
-    protected System.Collections.IEnumerator CoroutineRotateDial(float from, float to, float time)
+    protected IEnumerator CoroutineRotateDial(float from, float to, float time)
     {
         // Lerp clamps the elapsed seconds to 0..1, so the turn takes one second. The coroutine
         // restarts itself each frame for two seconds, so a frame past the first second sets to.
@@ -88,7 +88,7 @@ public class DialContact: MonoBehaviour
         if (Time.fixedTime - time < 2) StartCoroutine(CoroutineRotateDial(from, to, time));
     }
 
-    protected System.Collections.IEnumerator CoroutineCheckServer(WWW myWWW)
+    protected IEnumerator CoroutineCheckServer(WWW myWWW)
     {
         // Polls once every real-time second until the request finishes.
         yield return new WaitForSecondsRealtime(1);

@@ -51,7 +51,7 @@ public class PreloadVideoLibrary : MonoBehaviour
     {
         // A percentage: 500 of 1000 bytes shows "50%". With no stored size bytesTotal is 0 and the
         // division gives Infinity or NaN.
-        percentComplete = (float)myWWW.bytesDownloaded / (float)bytesTotal * 100;
+        percentComplete = (float)myWWW.bytesDownloaded / bytesTotal * 100;
         gameObject.transform.GetChild(1).gameObject.GetComponent<Text>().text = title + " ... " + percentComplete + "%";
         // Overwrites the line above in the same frame, so only this text is seen.
         gameObject.transform.GetChild(1).gameObject.GetComponent<Text>().text = title + " ... " + percentComplete + "% " + myWWW.bytesDownloaded +"/"+bytesTotal;

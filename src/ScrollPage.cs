@@ -14,7 +14,7 @@ public class ScrollPage : MonoBehaviour {
 
 	public void ScrollCheck(GameObject who){
 
-		float width_perc = (float)Screen.width / (float)content.width;
+		float width_perc = (float)Screen.width / content.width;
 
 		float width = content.width * width_perc;
 		float height = content.height * width_perc;

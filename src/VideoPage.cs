@@ -25,13 +25,12 @@ public class VideoPage : MonoBehaviour
     }
 		
     /// <summary>
-    /// Caps scrolling at the summed heights of the first eleven children of who; the viewport
-    /// height is discarded, so the last entry can be scrolled to the top.
+    /// Caps scrolling at the summed heights of the first eleven children of who, leaving out the
+    /// viewport height, so the last entry can be scrolled to the top.
     /// </summary>
     public void ScrollCheck(GameObject who)
     {
-		float ScrollLimit = gameObject.GetComponent<RectTransform>().sizeDelta.y;//viewport height
-		ScrollLimit = 0;
+		float ScrollLimit = 0;
 
         for (int i = 0; i < 11; i++)
         {
@@ -123,8 +122,7 @@ public class VideoPage : MonoBehaviour
         yield return www;
         temp = www.texture;
         Sprite sprite = Sprite.Create(temp, new Rect(0, 0, temp.width, temp.height), new Vector2(0.5f, 0.5f));
-        Transform thumb = who.transform;
-        thumb.GetComponent<Image>().sprite = sprite;
+        who.GetComponent<Image>().sprite = sprite;
 
     }
 

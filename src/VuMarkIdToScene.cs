@@ -41,7 +41,7 @@ public class VuMarkIdToScene : MonoBehaviour
         Debug.Log ("OnDisable");
         // Unity's bool conversion is false for an unassigned or destroyed object, so the toggling
         // is skipped during teardown.
-        if ((bool)CaptureButton) {
+        if (CaptureButton) {
             AimYourDevice.SetActive (true);
             CaptureButton.SetActive (false);
         }
